@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class ReplicatingGround : MonoBehaviour
+{
+    private BoxCollider2D boxCol;
+    private int replicInstances;
+    private GameObject cameraPos;
+    private float lasCamPos;
+    private float boxSizeAdd;
+    void Start()
+    {
+        boxCol = GetComponent<BoxCollider2D>();
+        replicInstances = 1;
+        cameraPos = GameObject.FindGameObjectWithTag("MainCamera");
+    }
+
+    void Update()
+    {
+        lasCamPos = cameraPos.transform.position.x;
+        if(lasCamPos >= transform.position.x + boxCol.size.x/2*replicInstances - (boxCol.size.x/8) + boxSizeAdd)
+        {
+            Replicate();
+            if(replicInstances > 2)
+            {
+                boxSizeAdd = boxCol.size.x;
+            }
+            else
+            {
+                boxSizeAdd = boxCol.size.x/2;
+            }
+        }
+    }
+
+    private void Replicate()
+    {
+        Vector3 replicPos = new Vector3((transform.position.x + (boxCol.size.x * replicInstances)), transform.position.y, 0);
+        ReplicatingGround newClone = (Instantiate(this, replicPos, Quaternion.identity)).GetComponent<ReplicatingGround>();
+        Destroy(newClone);
+        replicInstances++;
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class RockSpawner : MonoBehaviour
+{
+    public GameObject rockPrefab;
+    [SerializeField]
+    private float minSpawnInterval;
+    [SerializeField]
+    private float maxSpawnInterval;
+    private float timeCount;
+    private float randomSpawnSeed;
+
+    void Start()
+    {
+        randomSpawnSeed = Random.Range(minSpawnInterval, maxSpawnInterval);
+    }
+
+    void Update()
+    {
+        timeCount += Time.deltaTime;
+        if(timeCount >= randomSpawnSeed)
+        {
+            SpawnRock();
+            timeCount = 0.0f;
+            randomSpawnSeed = Random.Range(minSpawnInterval, maxSpawnInterval);
+        }
+    }
+
+    private void SpawnRock()
+    {
+        Instantiate(rockPrefab, transform.position, Quaternion.identity);
+    }
+}
