@@ -20,7 +20,7 @@ public static class Game
         {
             Run(line);
             Vector3 p = ui.player.transform.position;
-            Console.WriteLine($"score {ui.scoreDisplay.GetComponent<Text>().text} player {p.x:F2},{p.y:F2}{(ui.playButton.activeSelf ? " [Play]" : "")}{(ui.tryAgainButton.activeSelf ? " [Try Again]" : "")} rocks {string.Join(" ", Tagged("Rock").Select(g => g.transform.position.x))} ground {Tagged("Ground").Length} background {background.position.x:F2}");
+            Console.WriteLine($"score {ui.scoreDisplay.GetComponent<Text>().text} player {p.x:F2},{p.y:F2}{(ui.playButton.activeSelf ? " [Play]" : "")}{(ui.tryAgainButton.activeSelf ? " [Try Again]" : "")} rocks {string.Join(" ", Tagged("Rock").Select(g => g.transform.position.x.ToString("F2")))} ground {Tagged("Ground").Length} background {background.position.x:F2}");
         }
     }
 
@@ -48,7 +48,7 @@ public static class Game
         Add<Rock>(rock);
         Add<RockSpawner>(Make(null, 12, 0.5f, cam.transform), "rockPrefab", rock, "minSpawnInterval", 1f, "maxSpawnInterval", 3f);
         GameObject canvas = Make();
-        Add<Text>(canvas);
+        Add<Text>(canvas, "text", "0");
         Add<SceneM>(canvas);
         ui = Add<UIManage>(canvas, "scoreDisplay", canvas, "tryAgainButton", Make(), "playButton", Make(), "player", player);
         ui.tryAgainButton.SetActive(false);
