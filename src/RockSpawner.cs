@@ -8,21 +8,21 @@ public class RockSpawner : MonoBehaviour
     [SerializeField]
     private float maxSpawnInterval;
     private float timeCount;
-    private float randomSpawnSeed;
+    private float spawnInterval;
 
     void Start()
     {
-        randomSpawnSeed = Random.Range(minSpawnInterval, maxSpawnInterval);
+        spawnInterval = Random.Range(minSpawnInterval, maxSpawnInterval);
     }
 
     void Update()
     {
         timeCount += Time.deltaTime;
-        if(timeCount >= randomSpawnSeed)
+        if(timeCount >= spawnInterval)
         {
             SpawnRock();
             timeCount = 0.0f;
-            randomSpawnSeed = Random.Range(minSpawnInterval, maxSpawnInterval);
+            spawnInterval = Random.Range(minSpawnInterval, maxSpawnInterval);
         }
     }
 
