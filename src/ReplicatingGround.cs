@@ -4,20 +4,20 @@ public class ReplicatingGround : MonoBehaviour
 {
     private BoxCollider2D boxCol;
     private int replicInstances;
-    private GameObject cameraPos;
-    private float lasCamPos;
+    private GameObject mainCamera;
+    private float cameraX;
     private float boxSizeAdd;
     void Start()
     {
         boxCol = GetComponent<BoxCollider2D>();
         replicInstances = 1;
-        cameraPos = GameObject.FindGameObjectWithTag("MainCamera");
+        mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
     }
 
     void Update()
     {
-        lasCamPos = cameraPos.transform.position.x;
-        if(lasCamPos >= transform.position.x + boxCol.size.x/2*replicInstances - (boxCol.size.x/8) + boxSizeAdd)
+        cameraX = mainCamera.transform.position.x;
+        if(cameraX >= transform.position.x + boxCol.size.x/2*replicInstances - (boxCol.size.x/8) + boxSizeAdd)
         {
             Replicate();
             if(replicInstances > 2)
