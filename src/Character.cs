@@ -17,7 +17,7 @@ public class Character : MonoBehaviour
 
     //Distance count > speed...
     private int speedIndex = 1;
-    private int spaceCovered = 50;
+    private int speedUpDistance = 50;
     void Start()
     {
         charAnimator = GetComponent<Animator>();
@@ -74,10 +74,10 @@ public class Character : MonoBehaviour
 
     private void CheckSpeed()
     {
-        if(distanceCovered > spaceCovered)
+        if(distanceCovered > speedUpDistance)
         {
             charSpeed += 0.4f;
-            spaceCovered += 100 * speedIndex;
+            speedUpDistance += 100 * speedIndex;
             speedIndex++;
         }
     }
